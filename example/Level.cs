@@ -7,10 +7,7 @@ using UnityEngine;
 public static class Level {
     public const float deltaTime = 0.02f;
     public static GameController game;
-    public static CameraChanger opening;
-    public static CameraChanger closing;
     public static TriggerArrowShoot arrowTrap;
-    public static DamageOnTouch hazard;
     public static WhiteWaterSpawner spawner;
 
     public static void Run(float seconds) {
@@ -27,14 +24,13 @@ public static class Level {
         game.IntroGameObjects = new[] { Thing("slide 0", 150, 30, 25, false), Thing("slide 1", 150, 30, 25, false),
             Thing("slide 2", 100, 0, 15, false), Thing("slide 3", -100, 0, 15, false) };
         game.interactableTrees = new[] { Tree("tree 1", 10), Tree("tree 2", 20) };
-        opening = Changer("opening zone", 35, true);
-        closing = Changer("closing zone", 50, false);
+        Changer("opening zone", 35, true);
+        Changer("closing zone", 50, false);
         arrowTrap = Zone<TriggerArrowShoot>("arrow trap", 70, 2);
         arrowTrap.upperCam = game.cameraUpper;
         arrowTrap.arrowAnim = Thing("arrow", 70, 3, 0, true).AddComponent<Animator>();
         arrowTrap.gameController = game;
-        hazard = Zone<DamageOnTouch>("hazard", -12, 2);
-        hazard.gameController = game;
+        Zone<DamageOnTouch>("hazard", -12, 2).gameController = game;
         spawner = new GameObject("white water spawner").AddComponent<WhiteWaterSpawner>();
         spawner.whiteWaterPrefab = new GameObject("white water");
         spawner.whiteWaterPrefab.AddComponent<WhiteWaterWave>();
@@ -84,13 +80,12 @@ public static class Level {
         return tree;
     }
 
-    static CameraChanger Changer(string name, float x, bool showLowerCamera) {
+    static void Changer(string name, float x, bool showLowerCamera) {
         CameraChanger changer = Zone<CameraChanger>(name, x, 10);
         changer.camUpper = game.cameraUpper.GetComponent<Camera>();
         changer.camLower = game.cameraLower.GetComponent<Camera>();
         changer.playerUpper = game.playerUpper;
         changer.playerLower = game.playerLower;
         changer.showLowerCamera = showLowerCamera;
-        return changer;
     }
 }

@@ -17,8 +17,8 @@ public static class Program {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.scenes.Add(() => { Level.Build(); Console.WriteLine("scene 0 loaded"); });
         Engine.Load(0);
-        foreach (Component zone in new Component[] { Level.game.interactableTrees[0], Level.game.interactableTrees[1], Level.opening, Level.closing, Level.arrowTrap, Level.hazard }) {
-            Console.WriteLine($"{zone.gameObject.name} at x {zone.transform.position.x}, {zone.transform.localScale.x} wide");
+        foreach (GameObject zone in Engine.objects.Where(o => o.GetComponent<BoxCollider>() != null)) {
+            Console.WriteLine($"{zone.name} at x {zone.transform.position.x}, {zone.transform.localScale.x} wide");
         }
         string line;
         while ((line = Console.ReadLine()) != null) {
@@ -48,14 +48,11 @@ public static class Program {
     static void Show() {
         GameController game = Level.game;
         Rect upper = game.cameraUpper.GetComponent<Camera>().rect, lower = game.cameraLower.GetComponent<Camera>().rect;
-        List<GameObject> waves = Engine.objects.Where(o => o.GetComponent<WhiteWaterWave>() != null).ToList();
-        Console.WriteLine($"t {Time.time:0.00} upper hero {game.playerUpper.position} z-rot {game.playerUpper.eulerAngles.z:0}"
-            + $" | lower hero {game.playerLower.position} z-rot {game.playerLower.eulerAngles.z:0}"
-            + $" | upper camera y {upper.y:0.00} h {upper.height:0.00} | lower camera y {lower.y:0.00} h {lower.height:0.00} {(game.cameraLower.gameObject.activeSelf ? "on" : "off")}");
-        Console.WriteLine("slides " + string.Join(" ", Enumerable.Range(0, 4).Where(i => game.IntroGameObjects[i].activeSelf).Select(i => $"{i} {game.IntroGameObjects[i].transform.position}"))
-            + string.Concat(game.interactableTrees.Select(tree => $" | {tree.gameObject.name}: button {(tree.buttonFire.activeSelf ? "shown" : "hidden")},"
-                + $" fire {(tree.particleFire.activeSelf ? "on" : "off")}, {tree.fullSizeTrees.Count(t => t.activeSelf)} trees standing"))
-            + $" | arrow {(Level.arrowTrap.arrowAnim.triggers.Contains("Shoot") ? "shot" : "ready")} | waves {waves.Count}"
-            + (waves.Count > 0 ? $", first at {waves[0].transform.position}" : ""));
+        List<GameObject> waves = Engine.objects.FindAll(o => o.GetComponent<WhiteWaterWave>() != null);
+        Console.WriteLine($"t {Time.time:0.00} heroes {game.playerUpper.position} z-rot {game.playerUpper.eulerAngles.z:0}, {game.playerLower.position} z-rot {game.playerLower.eulerAngles.z:0}"
+            + $" | upper view y {upper.y:0.00} h {upper.height:0.00}, lower h {lower.height:0.00} {(game.cameraLower.gameObject.activeSelf ? "on" : "off")}");
+        Console.WriteLine("shown:" + string.Concat(game.IntroGameObjects.Where(s => s.activeSelf).Select(s => $" {s.name} {s.transform.position}"))
+            + string.Concat(game.interactableTrees.Select(t => $" | {t.gameObject.name}: button {t.buttonFire.activeSelf}, fire {t.particleFire.activeSelf}, {t.fullSizeTrees.Count(f => f.activeSelf)} standing"))
+            + $" | arrow shot {Level.arrowTrap.arrowAnim.triggers.Contains("Shoot")} | waves {waves.Count} {waves.FirstOrDefault()?.transform.position}");
     }
 }

@@ -27,9 +27,6 @@ public class iTween : MonoBehaviour {
 	
 	private Vector3 to;
 	
-	/// <summary>
-	/// A table of name and value pairs.
-	/// </summary>
 	public static Hashtable Hash(params object[] args) {
 		Hashtable hash = new Hashtable();
 		for(int i = 0; i < args.Length; i += 2) {
@@ -38,9 +35,6 @@ public class iTween : MonoBehaviour {
 		return hash;
 	}
 	
-	/// <summary>
-	/// Moves to a world position.
-	/// </summary>
 	public static void MoveTo(GameObject target, Vector3 position, float time) {
 		Launch(target, "move", Hash("to", position, "time", time));
 	}
@@ -72,14 +66,21 @@ public class iTween : MonoBehaviour {
 	}
 	
 	private static void Launch(GameObject target, string type, Hashtable args) {
-		foreach(iTween tween in target.GetComponents<iTween>()) {
+		iTween tween = target.AddComponent<iTween>();
+		tween.type = type;
+		tween.args = args;
+	}
+	
+	void Start () {
+		// Older tweens of the same kind stand before this one on the object.
+		foreach(iTween tween in gameObject.GetComponents<iTween>()) {
+			if(tween == this) {
+				break;
+			}
 			if(tween.type == type) {
 				Destroy(tween);
 			}
 		}
-		iTween added = target.AddComponent<iTween>();
-		added.type = type;
-		added.args = args;
 	}
 	
 	void Update () {

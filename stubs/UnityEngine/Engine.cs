@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-    /// <summary>What the host runs: the scene's objects, its scenes by build index, its buttons and its frames.</summary>
     public static class Engine {
         public static readonly List<GameObject> objects = new List<GameObject>();
         public static readonly List<System.Action> scenes = new List<System.Action>();
@@ -29,7 +28,6 @@ namespace UnityEngine {
             down.UnionWith(held.Keys);
         }
 
-        /// <summary>Destroys the running scene and builds the scene of that build index.</summary>
         public static void Load(int index) {
             objects.ToList().ForEach(Object.Destroy);
             routines.Clear();
@@ -41,20 +39,19 @@ namespace UnityEngine {
         public static void Frame(float deltaTime) {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (MonoBehaviour b in Live().SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(b => !b.started).ToList()) {
+            foreach (MonoBehaviour b in Live<MonoBehaviour>().Where(b => !b.started)) {
                 b.started = true;
                 GameObject.Call(b, "Start");
             }
-            foreach (MonoBehaviour b in Live().SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList()) {
+            foreach (MonoBehaviour b in Live<MonoBehaviour>()) {
                 if (b.started && b.gameObject.activeSelf && !b.destroyed) GameObject.Call(b, "Update");
             }
             foreach (Routine r in routines.ToList()) {
                 if (Time.time >= r.until) Resume(r);
             }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            List<GameObject> live = Live();
-            foreach (BoxCollider box in live.SelectMany(o => o.GetComponents<BoxCollider>())) {
-                foreach (CharacterController body in live.SelectMany(o => o.GetComponents<CharacterController>())) {
+            foreach (BoxCollider box in Live<BoxCollider>()) {
+                foreach (CharacterController body in Live<CharacterController>()) {
                     if (box.enabled && box.gameObject.activeSelf && body.enabled && Overlap(box.transform, body.transform)) {
                         now.Add((box, body));
                         box.gameObject.SendMessage(contacts.Contains((box, body)) ? "OnTriggerStay" : "OnTriggerEnter", body);
@@ -80,7 +77,7 @@ namespace UnityEngine {
             routines.Add(r);
         }
 
-        static List<GameObject> Live() => objects.Where(o => o.activeSelf).ToList();
+        static List<T> Live<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>()).ToList();
 
         static bool Overlap(Transform a, Transform b) {
             Vector3 d = a.position - b.position, size = (a.localScale + b.localScale) / 2;
@@ -120,7 +117,6 @@ namespace UnityEngine {
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 
-        /// <summary>Eases current towards target as a critically damped spring over Time.deltaTime.</summary>
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime) {
             float omega = 2 / smoothTime, x = omega * Time.deltaTime;
             float decay = 1 / (1 + x + 0.48f * x * x + 0.235f * x * x * x);
@@ -144,7 +140,6 @@ namespace UnityEngine {
 
 namespace UnityEngine.SceneManagement {
     public static class SceneManager {
-        /// <summary>The scene is loaded at the end of the frame.</summary>
         public static void LoadScene(int sceneBuildIndex) { Engine.pendingScene = sceneBuildIndex; }
     }
 }
